@@ -2,16 +2,6 @@ using System;
 
 namespace RENBEMEX.Common
 {
-    public enum AppBlockState : int
-    {
-        Initialized = 0,
-        Starting = 1,
-        Started = 2,
-        Stopping = 3,
-        Stopped = 4,
-        Error = 5,
-    };
-
     public abstract class AppBlock
     {
         public event System.EventHandler Started;

@@ -3,23 +3,31 @@ namespace RENBEMEX.Common
     /// <summary>
     /// An enum Defining Applications Running State
     /// </summary>
-    public enum AppBlockState 
+    public enum AppBlockState : int
     {
+        ///<summary>
+        ///Application is initialized
+        ///</summary>
+        Initialized = 0,
         ///<summary>
         ///Is Starting Application
         ///</summary>
-        Starting,
+        Starting = 1,
         ///<summary>
         ///Application is started
         ///</summary>
-        Started,
+        Started = 2,
         ///<summary>
         ///Application is Stopping
         ///</summary>
-        Stopping,
+        Stopping = 3,
         ///<summary>
         ///Application is stopped
         ///</summary>
-        Stopped,
+        Stopped = 4,
+        ///<summary>
+        ///Application is in error
+        ///</summary>
+        Error = 5,
     };
 }

@@ -362,7 +362,7 @@ namespace RENBEMEX.Common
                 StoreConfig.TypeOfPacking = tempanyconfig.StoreConfig.TypeOfPacking;
             }
             string configfilenameformis = System.Environment.CurrentDirectory.ToString() + "\\MISDlls\\TenantConfig.xml";
-            if (File.Exists(configfilenameformis) == true)
+            if (System.IO.File.Exists(configfilenameformis) == true)
             {
                 StreamReader reader = new StreamReader(configfilenameformis, System.Text.Encoding.ASCII);
                 Type objType = typeof(TenantConfig);
@@ -769,5 +769,53 @@ namespace RENBEMEX.Common
             TimeOut = 180;
         }
         public DBConfig() { }
+    }
+
+    public class DistributorConfig : Config
+    {
+        public bool TCPCompressData;
+        public bool UDPCompressData;
+        public string TCPLocalIp;
+        public int TCPLocalPort;
+        public string TCPIPToNotifyOMS;
+        public int TCPPortToNotifyOMS;
+        public System.Collections.Generic.List<UDPConnectionProfile> UDPConnectionProfiles = new System.Collections.Generic.List<UDPConnectionProfile>();
+
+        public void AddUDPConnectionProfile(UDPConnectionProfile profile)
+        {
+            UDPConnectionProfiles.Add(profile);
+        }
+        public DistributorConfig() { }
+    }
+    public class UDPConnectionProfile : Config
+    {
+        public string Name;
+        public string IPAddress;
+        public int Port;
+        public string LocalIP;
+        public string MulticastIP;
+        public System.Collections.ArrayList IDs;
+
+        public UDPConnectionProfile(string name, string ip, int port, string localIp, string multicastIp, System.Collections.ArrayList ids)
+        {
+            Name = name;
+            IPAddress = ip;
+            Port = port;
+            LocalIP = localIp;
+            MulticastIP = multicastIp;
+            IDs = ids;
+        }
+        public UDPConnectionProfile() { }
+    }
+    public class SimulatorConfig : Config
+    {
+        public string AssemblyName;
+        public string[] FieldNames;
+        public string TypeName;
+        public SimulatorConfig() { }
+    }
+    public class TenantConfig : Config
+    {
+        public TenantConfig() { }
     }
 }

@@ -9,8 +9,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
-using RENBEMEX.Common.Constants;
-
 namespace RENBEMEX.Common
 {
     public class AppTrace
@@ -41,7 +39,7 @@ namespace RENBEMEX.Common
                 // A message is written only when the configured Trace_Detail is at least the
                 // call's Detail and the listener type is not APPLICATION.
                 if ((Constants.ConstantsObj.Trace_Detail >= Detail) &&
-                    (Constants.ConstantsObj.Trace_ListenerType != TRACE_LISTENER_TYPE.APPLICATION))
+                    (Constants.ConstantsObj.Trace_ListenerType != TraceListenerType.APPLICATION))
                 {
                     DateTime dTimeStamp = DateTime.Now;
                     // The prefix is day-month-year followed by 24-hour time with milliseconds,
@@ -59,7 +57,7 @@ namespace RENBEMEX.Common
             lock (syncWrite)
             {
                 if ((Constants.ConstantsObj.Trace_Detail >= Detail) &&
-                    (Constants.ConstantsObj.Trace_ListenerType != TRACE_LISTENER_TYPE.APPLICATION))
+                    (Constants.ConstantsObj.Trace_ListenerType != TraceListenerType.APPLICATION))
                 {
                     DateTime dTimeStamp = DateTime.Now;
                     string sTimeStamp = dTimeStamp.ToString("dd-MM-yyyy HH:mm:ss.fff");

@@ -17,7 +17,7 @@ namespace RENBEMEX.Common
     /// <summary>
     /// NotificationEventArgs Class used to notify application about events of various activity
     /// </summary>
-    public class NotificationEventArgs : EventArgs
+    public partial class NotificationEventArgs : EventArgs
     {
         /// <summary>
         /// Notification Type

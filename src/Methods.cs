@@ -21,7 +21,6 @@ using System.Xml.Serialization;
 using System.Net.NetworkInformation;
 using System.Text;
 using System.Collections.Generic;
-using RENBEMEX.Models;
 using Newtonsoft.Json;
 
 #endregion

@@ -12,7 +12,7 @@ using System;
 
 namespace RENBEMEX.Common
 {
-    public class NotificationEventArgs : EventArgs
+    public partial class NotificationEventArgs : EventArgs
     {
         private string m_Message;
 

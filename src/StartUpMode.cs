@@ -24,6 +24,10 @@ namespace RENBEMEX.Common
         /// <summary>
         /// StartUp Mode for SAF Trading over Internet
         /// </summary>
-        SBSNETNET
+        SBSNETNET,
+        /// <summary>
+        /// StartUp Mode reading the OMS sessions from Database
+        /// </summary>
+        DBMode
     };
 }

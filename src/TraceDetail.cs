@@ -54,7 +54,11 @@ namespace RENBEMEX.Common
         /// <summary>
         /// TraceLisrener Type : Console
         /// </summary>
-        Console
+        Console,
+        /// <summary>
+        /// TraceLisrener Type : Application
+        /// </summary>
+        APPLICATION
     };
 
     /// <summary>

@@ -531,7 +531,7 @@ namespace RENBEMEX.Common
 
         #region private Fields
 
-        private System.Collections.ArrayList m_OMSConfigurations;
+        private System.Collections.ArrayList m_OMSConfigurations = new System.Collections.ArrayList();
 
         #endregion
         public System.Collections.ArrayList OMSConfigurations

@@ -39,7 +39,7 @@ namespace RENBEMEX.Common
 		public void WriteXML(string filepath)
 		{
 			//Writes the current class instance to the file
-			StreamWriter w = new StreamWriter(filepath, false, Encoding.GetEncoding(100));
+			StreamWriter w = new StreamWriter(filepath, false, Encoding.ASCII);
 
 			Type thisclass = this.GetType();
 			XmlSerializer x = new XmlSerializer(thisclass);

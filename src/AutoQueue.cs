@@ -72,7 +72,7 @@ namespace RENBEMEX.Common
         {
             if (Enabled)
             {
-                AutoQueuePerformance.Update("NormalThreadID", Name, Thread.CurrentThread.ManagedThreadId);
+                AutoQueuePerformance.Update("ThreadID", Name, Thread.CurrentThread.ManagedThreadId);
             }
         }
 
@@ -101,7 +101,6 @@ namespace RENBEMEX.Common
             // Name is set first because it names both the worker thread and the counter instance.
             // The thread is created here but not started.
             Name = name;
-            InitPerformanceCounter();
 
             m_InQDrainer = new Thread(new ThreadStart(startInQDraining));
             m_InQDrainer.Name = Name;
@@ -112,6 +111,8 @@ namespace RENBEMEX.Common
         public void Start()
         {
             // A Thread can be started only once, so a second call throws ThreadStateException.
+            // The counters are set up here, once Enabled has been set.
+            InitPerformanceCounter();
             m_InQDrainer.Start();
         }
 
@@ -133,6 +134,7 @@ namespace RENBEMEX.Common
                 {
                     m_InQueue.Enqueue(o);
                 }
+                UpdateCount();
             }
             m_QueueEmpty.Set();
         }
@@ -200,6 +202,7 @@ namespace RENBEMEX.Common
                         {
                             o = m_InQueue.Dequeue();
                         }
+                        UpdateCount();
 
                         try
                         {

@@ -45,37 +45,37 @@ namespace RENBEMEX.Common
                 length = 1;
                 return OneByte;
             }
-            if (value <= 16L * 1024)
+            if (value < 16L * 1024)
             {
                 length = 2;
                 return TwoByte;
             }
-            if (value <= 2097152L)
+            if (value < 2097152L)
             {
                 length = 3;
                 return ThreeByte;
             }
-            if (value <= 268435456L)
+            if (value < 268435456L)
             {
                 length = 4;
                 return FourByte;
             }
-            if (value <= 34359738368L)
+            if (value < 34359738368L)
             {
                 length = 5;
                 return FiveByte;
             }
-            if (value <= 4398046511104L)
+            if (value < 4398046511104L)
             {
                 length = 6;
                 return SixByte;
             }
-            if (value <= 562949953421312L)
+            if (value < 562949953421312L)
             {
                 length = 7;
                 return SevenByte;
             }
-            if (value <= 72057594037927936L)
+            if (value < 72057594037927936L)
             {
                 length = 8;
                 return EightByte;

@@ -34,6 +34,7 @@ namespace RENBEMEX.Common
         {
             LockObject = new object();
             ItemSize = itemSize;
+            PoolSize = poolSize;
             int EstPoolCount = (poolSize * itemSize) / MINIMUM_OBJECTSIZE_LOH * 2;
             ByteArrayList = new List<byte[]>(EstPoolCount);
             MemoryItems = new ConcurrentQueue<LargeMemoryItem>();

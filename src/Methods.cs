@@ -381,7 +381,11 @@ namespace RENBEMEX.Common
         public static byte[] StructToBytesUnsafe(object data)
         {
             var rawdatasize = Marshal.SizeOf(data);
-            return new byte[rawdatasize];
+            byte[] rawdatas = new byte[rawdatasize];
+            GCHandle handle = GCHandle.Alloc(rawdatas, GCHandleType.Pinned);
+            Marshal.StructureToPtr(data, handle.AddrOfPinnedObject(), false);
+            handle.Free();
+            return rawdatas;
         }
 
         /// <summary>

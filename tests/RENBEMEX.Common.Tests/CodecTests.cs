@@ -33,5 +33,15 @@ namespace RENBEMEX.Common.Tests
             Assert.IsType<LongValue>(TypeCodec.Uint.Decode(new MemoryStream(big)));
             Assert.IsType<IntegerValue>(TypeCodec.Uint.Decode(new MemoryStream(TypeCodec.Uint.Encode(new IntegerValue(5)))));
         }
+
+        [Fact]
+        public void UnsignedPowersOfSevenBitsTakeTheNextSize()
+        {
+            Assert.Equal(16384, RoundTrip(TypeCodec.Uint, 16384));
+            Assert.Equal(3, TypeCodec.Uint.Encode(new IntegerValue(16384)).Length);
+            Assert.Equal(2097152, RoundTrip(TypeCodec.Uint, 2097152));
+            Assert.Equal(72057594037927936L, RoundTrip(TypeCodec.Uint, 72057594037927936L));
+            Assert.Equal(72057594037927935L, RoundTrip(TypeCodec.Uint, 72057594037927935L));
+        }
     }
 }

@@ -44,5 +44,12 @@ namespace RENBEMEX.Common.Tests
             Assert.Throws<IndexOutOfRangeException>(() => item.SetLength(1025));
             Assert.Throws<IndexOutOfRangeException>(() => item.CopyMemoryTo(new byte[8], 0, 4));
         }
+
+        [Fact]
+        public void PoolStartsWithRoomForItsSize()
+        {
+            var pool = new LargeMemoryPool(8192, 100);
+            Assert.True(pool.MemoryItems.Count >= 100);
+        }
     }
 }

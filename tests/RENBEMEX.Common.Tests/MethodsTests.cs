@@ -32,6 +32,8 @@ namespace RENBEMEX.Common.Tests
             Buffer.BlockCopy(bytes, 0, shifted, 2, 10);
             Assert.Equal(7, ((Header)Methods.BytesToStruct(shifted, typeof(Header), 2)).Code);
             Assert.Equal("ABCD", Methods.GetString(Methods.ReadUsingMarshalUnsafe<Header>(bytes).Name));
+            Assert.Equal(bytes, Methods.StructToBytesUnsafe(header));
+            Assert.Equal(1234, Methods.ReadUsingMarshalUnsafe<Header>(Methods.StructToBytesUnsafe(header), 0, 10).Token);
 
             byte[] head;
             Methods.StructToBytes(header, out head, 2);

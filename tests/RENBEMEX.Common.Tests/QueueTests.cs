@@ -51,5 +51,37 @@ namespace RENBEMEX.Common.Tests
             Assert.True(done.WaitOne(5000));
             Assert.Equal(new object[] { "good" }, seen.ToArray());
         }
+
+        [Fact]
+        public void EnabledQueuePublishesCountAndThreadID()
+        {
+            var queue = new AutoQueue("CountedQueue");
+            queue.Enabled = true;
+            var performance = new AppPerformance("AutoQueue", new string[] { "Count", "ThreadID" });
+            IAppPerformanceCounter count = performance.GetAppPerformanceCounter("Count", "CountedQueue");
+            IAppPerformanceCounter threadId = performance.GetAppPerformanceCounter("ThreadID", "CountedQueue");
+            var inHandler = new ManualResetEvent(false);
+            var gate = new ManualResetEvent(false);
+            var done = new ManualResetEvent(false);
+            int workerId = 0, handled = 0;
+            queue.Enqueued += (sender, data) =>
+            {
+                workerId = Thread.CurrentThread.ManagedThreadId;
+                inHandler.Set();
+                gate.WaitOne();
+                if (++handled == 3) done.Set();
+            };
+            queue.Start();
+            queue.Enqueue("a");
+            Assert.True(inHandler.WaitOne(5000));
+            queue.Enqueue("b");
+            queue.Enqueue("c");
+
+            Assert.Equal(2, count.DataValue);
+            Assert.Equal(workerId, threadId.DataValue);
+            gate.Set();
+            Assert.True(done.WaitOne(5000));
+            Assert.Equal(0, count.DataValue);
+        }
     }
 }

@@ -91,6 +91,7 @@ namespace RENBEMEX.Common
             // 
             // buttonCancel
             // 
+            this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.buttonCancel.Location = new System.Drawing.Point(290, 41);
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.Size = new System.Drawing.Size(62, 24);
@@ -100,6 +101,7 @@ namespace RENBEMEX.Common
             // InputBox
             // 
             this.AcceptButton = this.buttonOK;
+            this.CancelButton = this.buttonCancel;
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.ClientSize = new System.Drawing.Size(362, 127);
             this.Controls.AddRange(new System.Windows.Forms.Control[] {

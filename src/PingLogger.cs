@@ -112,12 +112,13 @@ namespace RENBEMEX.Common
         }
 
         /// <summary>
-        /// Abort raises ThreadAbortException inside StartPing; its catch publishes the exception
-        /// and its finally closes the log writer.
+        /// Aborts the thread whether it pings, sleeps or waits for a host. Abort raises
+        /// ThreadAbortException inside StartPing; its catch publishes the exception and its finally
+        /// closes the log writer.
         /// </summary>
         public void Stop()
         {
-            if ((PingThread != null) && (PingThread.ThreadState == ThreadState.Running))
+            if ((PingThread != null) && PingThread.IsAlive)
             {
                 PingThread.Abort();
             }

@@ -9,25 +9,16 @@ namespace RENBEMEX.Common.Tests
 {
     public class HostTests
     {
-        static string ReadShared(string path)
-        {
-            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (var reader = new StreamReader(stream))
-            {
-                return reader.ReadToEnd();
-            }
-        }
-
         [Fact]
         public void DumpFileNamesThisProcess()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dmp");
             ProcessDumpGenerator.GenerateDumpFile(path);
 
-            string dump = ReadShared(path);
+            string dump = NoticeTests.ReadShared(path);
             Assert.StartsWith("MINIDUMP pid=" + Process.GetCurrentProcess().Id + " ", dump);
             Assert.Contains("RENBEMEX.Common.dll", dump);
-            Assert.Contains("Dump File Craeted successfully with the filename : " + path, ReadShared(Constants.ConstantsObj.LOGGER_FILE_NAME));
+            Assert.Contains("Dump File Craeted successfully with the filename : " + path, NoticeTests.ReadShared(Constants.ConstantsObj.LOGGER_FILE_NAME));
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace RENBEMEX.Common.Tests
 {
     public class NoticeTests
     {
-        static string ReadShared(string path)
+        internal static string ReadShared(string path)
         {
             using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var reader = new StreamReader(stream))

@@ -17,6 +17,9 @@ namespace RENBEMEX.Common.Tests
         public ConfigTests()
         {
             Directory.CreateDirectory(Path.Combine(m_Directory, "MISDlls"));
+            // The logger opens its file in the directory current when it is first used, which the
+            // other tests read: open it before moving.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Logger).TypeHandle);
             Environment.CurrentDirectory = m_Directory;
         }
 

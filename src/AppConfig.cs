@@ -251,6 +251,7 @@ namespace RENBEMEX.Common
             ReceiverConfig = tempanyconfig.ReceiverConfig;
             DistributionConfig = tempanyconfig.DistributionConfig;
             RecoveryConfig = tempanyconfig.RecoveryConfig;
+            WebSeviceConfig = tempanyconfig.WebSeviceConfig;
             SegmentFuturesOption = tempanyconfig.SegmentFuturesOption;
             SegmentSpot = tempanyconfig.SegmentSpot;
             SegmentOthers = tempanyconfig.SegmentOthers;
@@ -336,6 +337,10 @@ namespace RENBEMEX.Common
                     {
                         ReceiverConfig.TCPConfiguration.IPAddress = psbsconnectionvalues.Split('|')[0];
                         ReceiverConfig.TCPConfiguration.Port = Int32.Parse(psbsconnectionvalues.Split('|')[1]);
+                        ReceiverConfig.DatabaseConfiguration.DBServer = psbsconnectionvalues.Split('|')[4];
+                        ReceiverConfig.DatabaseConfiguration.Database = psbsconnectionvalues.Split('|')[5];
+                        ReceiverConfig.DatabaseConfiguration.UserId = psbsconnectionvalues.Split('|')[6];
+                        ReceiverConfig.DatabaseConfiguration.Password = psbsconnectionvalues.Split('|')[7];
                         if (this.Mode == StartUpMode.DBMode)
                         {
                             ReceiverConfig.ReadDBOMSConnectionInfo();
@@ -344,11 +349,6 @@ namespace RENBEMEX.Common
                         {
                             ReceiverConfig.ReadSBSOMSConnectionInfo(psbsconnectionvalues);
                         }
-
-                        ReceiverConfig.DatabaseConfiguration.DBServer = psbsconnectionvalues.Split('|')[4];
-                        ReceiverConfig.DatabaseConfiguration.Database = psbsconnectionvalues.Split('|')[5];
-                        ReceiverConfig.DatabaseConfiguration.UserId = psbsconnectionvalues.Split('|')[6];
-                        ReceiverConfig.DatabaseConfiguration.Password = psbsconnectionvalues.Split('|')[7];
 
                         CloudEssentials.CloudEssentialsObj.psbsIP=ReceiverConfig.TCPConfiguration.IPAddress;
                         break;
@@ -534,6 +534,7 @@ namespace RENBEMEX.Common
         private System.Collections.ArrayList m_OMSConfigurations = new System.Collections.ArrayList();
 
         #endregion
+        [XmlIgnore]
         public System.Collections.ArrayList OMSConfigurations
         {
             get { return m_OMSConfigurations; }

@@ -316,8 +316,7 @@ namespace RENBEMEX.Common
         {
             if (isPSBS)
             {
-                this.UpdateToServeMode_PSBS();
-                return true;
+                return this.UpdateToServeMode_PSBS();
             }
             lock (objlock_conn)
             {

@@ -106,7 +106,7 @@ namespace RENBEMEX.Common
         }
         public char ToChar(int offset)
         {
-            if (m_Start + offset + 1 > m_Start + Length)
+            if (m_Start + offset + 2 > m_Start + Length)
                 throw new System.IndexOutOfRangeException(string.Format("Index out of range while converting to Char, m_Start {0} offset {1} Length {2}", m_Start, offset, this.Length));
             return System.BitConverter.ToChar(m_Data, m_Start + offset);
         }

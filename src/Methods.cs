@@ -140,7 +140,7 @@ namespace RENBEMEX.Common
         {
             if (nMultiplier > 0)
             {
-                short nRem = Math.Abs((short)(nValue % nMultiplier));
+                short nRem = (short)(((nValue % nMultiplier) + nMultiplier) % nMultiplier);
                 // nMultiplier / 2 is integer division, so the threshold is 2 for a multiplier of 5
                 // and 5 for a multiplier of 10, where a remainder of 5 then rounds down.
                 if (nRem > nMultiplier / 2)
@@ -692,9 +692,8 @@ namespace RENBEMEX.Common
                 buffer[--numlength] = (byte)(rem + 0x30);
             }
 
-            // The mode byte always goes to buffer[0], the first byte of the whole buffer. With
-            // offset 0 it replaces the 0x02 lead byte.
-            buffer[0] = (byte)wfhMode;
+            // The mode byte replaces the 0x02 lead byte at offset.
+            buffer[offset] = (byte)wfhMode;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace RENBEMEX.Common.Tests
             Stub.Start();
             // The MIS registers its address, OMS and database for the tenant.
             Call("POST", "MISAdd/" + Tenant, "{'sIP':'127.0.0.21','sPort':1713,'sOMSIP':'127.0.0.22','sOMSPort':7777," +
-                "'sDatabaseIP':'127.0.0.23','sDatabaseName':'FeedDatabase','sDatabaseId':'feed','sDatabasePass':'feed'}");
+                "'sDatabaseIP':'127.0.0.1','sDatabaseName':'FeedDatabase','sDatabaseId':'feed','sDatabasePass':'feed'}");
             // CloudEssentials reads the registry URL from AppConfig.Instance when first touched.
             Load(true);
         }
@@ -48,9 +48,10 @@ namespace RENBEMEX.Common.Tests
             return JArray.Parse(Call("GET", "instances", null)).Cast<JObject>().Single(i => (string)i["Kind"] == kind && (string)i["IP"] == CloudEssentials.CloudEssentialsObj.PrivateIP_TCP);
         }
 
-        public static AppConfig Load(bool psbs)
+        public static AppConfig Load(bool psbs, StartUpMode mode = StartUpMode.MIS)
         {
             var written = new AppConfig();
+            written.Mode = mode;
             written.CloudMode = true;
             written.PSBS = psbs;
             written.CloudURL = URL;
@@ -72,7 +73,8 @@ namespace RENBEMEX.Common.Tests
             written.AppInitInterval = 100;
             written.ReceiverConfig = new InfoReceiverConfig();
             written.ReceiverConfig.TCPConfiguration = new TCPConfig();
-            written.ReceiverConfig.DatabaseConfiguration = new DBConfig();
+            // The registry's database settings are to replace the file's.
+            written.ReceiverConfig.DatabaseConfiguration = new DBConfig("127.0.0.1", "NoSuchDb", "feed", "feed");
             written.StoreConfig = new InternalStoreConfig();
             written.DistributionConfig = new DistributorConfig();
             written.DistributionConfig.TCPLocalPort = psbs ? 8687 : 8688;
@@ -104,7 +106,7 @@ namespace RENBEMEX.Common.Tests
             Assert.Equal("127.0.0.22:7777", session.IPAddress + ":" + session.Port);
             Assert.Equal("127.0.0.22", config.DistributionConfig.TCPIPToNotifyOMS);
             DBConfig db = config.ReceiverConfig.DatabaseConfiguration;
-            Assert.Equal(new[] { "127.0.0.23", "FeedDatabase", "feed", "feed" }, new[] { db.DBServer, db.Database, db.UserId, db.Password });
+            Assert.Equal(new[] { "127.0.0.1", "FeedDatabase", "feed", "feed" }, new[] { db.DBServer, db.Database, db.UserId, db.Password });
             Assert.True(CloudEssentials.isPSBS);
 
             JObject registered = Cloud.Instance("PSBS");
@@ -124,12 +126,29 @@ namespace RENBEMEX.Common.Tests
             Assert.Equal(8687, config.ReceiverConfig.TCPConfiguration.Port);
             var session = (OMSSessionConfig)Assert.Single(config.ReceiverConfig.OMSConfigurations);
             Assert.Equal("127.0.0.22:7777", session.IPAddress + ":" + session.Port);
-            Assert.Equal("127.0.0.23", config.ReceiverConfig.DatabaseConfiguration.DBServer);
+            Assert.Equal("FeedDatabase", config.ReceiverConfig.DatabaseConfiguration.Database);
 
             JObject registered = Cloud.Instance("SBS");
             Assert.Equal(8688, (int)registered["Port"]);
             Assert.Equal("SBS", (string)registered["sMode"]);
             Assert.Equal(Cloud.Tenant.ToString(), (string)registered["Tenant"]);
+        }
+
+        [Fact]
+        public void DBModeReadsTheOMSSessionsFromTheRegistrysDatabase()
+        {
+            ConfigTests.StoreOMSSessions();
+            Constants.ConstantsObj.Enable_MySQL = true;
+            try
+            {
+                AppConfig config = Cloud.Load(true, StartUpMode.DBMode);
+                Assert.Equal(new[] { "127.0.0.3", "127.0.0.4" },
+                    config.ReceiverConfig.OMSConfigurations.Cast<OMSSessionConfig>().Select(s => s.IPAddress));
+            }
+            finally
+            {
+                Constants.ConstantsObj.Enable_MySQL = false;
+            }
         }
 
         [Fact]
@@ -189,6 +208,9 @@ namespace RENBEMEX.Common.Tests
             try
             {
                 Assert.False(cloud.UpdateToServeMode_SBS());
+                CloudEssentials.isPSBS = true;
+                Assert.False(cloud.UpdateToServeMode_SBS());
+                CloudEssentials.isPSBS = false;
                 Assert.False(cloud.ClientConnectionDropAt_SBS_PSBS());
                 Assert.Equal("", cloud.GetIPPortFromWebServive(Constants.ConstantsObj.SBS_GET_PSBS_IP));
                 cloud.SetIPPortToWebServive(Constants.ConstantsObj.SBS_SET_SERVICE_IP, "127.0.0.1");

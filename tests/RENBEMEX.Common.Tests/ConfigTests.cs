@@ -81,6 +81,11 @@ namespace RENBEMEX.Common.Tests
             Assert.False(config.DistributionConfig.UDPCompressData);
             Assert.Null(config.TenantConfig);
             Assert.Contains(notices, n => n.EndsWith(" Tenant Config not found."));
+
+            // The session list is built at each load, so a loaded configuration saves and loads again.
+            config.WriteXML(MISDlls("Saved.xml"));
+            new AppConfig().ReadXML(MISDlls("Saved.xml"));
+            Assert.Equal(7001, ((OMSSessionConfig)Assert.Single(AppConfig.Instance.ReceiverConfig.OMSConfigurations)).Port);
         }
 
         [Fact]
@@ -116,6 +121,7 @@ namespace RENBEMEX.Common.Tests
             Assert.Equal("239.255.255.255", profile.MulticastIP);
             Assert.Equal(new object[] { 12 }, profile.IDs.ToArray());
             Assert.Equal(MsgFormatter.Binary, config.RecoveryConfig.Format);
+            Assert.Equal("http://172.25.101.130/webservice12/SBSNetNetWebService.asmx", config.WebSeviceConfig.Path);
 
             System.IO.File.AppendAllText(path, "<!-- edited -->");
             new AppConfig().WriteIntialConfigToXML();
@@ -131,8 +137,8 @@ namespace RENBEMEX.Common.Tests
             Assert.Throws<InvalidOperationException>(() => new TenantConfig().ReadTenantXML(MISDlls("Other.xml")));
         }
 
-        [Fact]
-        public void DBModeReadsTheOMSSessionsFromTheDatabase()
+        /// <summary>Two OMS sessions in the loopback database, the only rows of the table.</summary>
+        internal static void StoreOMSSessions()
         {
             var builder = new MySqlConnectionStringBuilder { Server = DBServer, Database = DBName, UserID = DBUser, Password = DBPassword };
             using (var connection = new MySqlConnection(builder.ConnectionString))
@@ -141,6 +147,12 @@ namespace RENBEMEX.Common.Tests
                 new MySqlCommand("DELETE FROM OMSClientConfiguration; INSERT INTO OMSClientConfiguration VALUES " +
                     "(3, '127.0.0.3', 7003, 5, 2000, TRUE), (4, '127.0.0.4', 7004, 6, 4000, FALSE)", connection).ExecuteNonQuery();
             }
+        }
+
+        [Fact]
+        public void DBModeReadsTheOMSSessionsFromTheDatabase()
+        {
+            StoreOMSSessions();
             Constants.ConstantsObj.Enable_MySQL = true;
 
             AppConfig config = Load(Written(StartUpMode.DBMode, true));

@@ -40,6 +40,7 @@ namespace RENBEMEX.Common.Tests
             ILargeMemoryItem item = pool.GetMemory(8);
             item.CopyMemory(new byte[] { 1, 2, 3 }, 0, 3);
             Assert.Throws<IndexOutOfRangeException>(() => item.ToInt32(0));
+            Assert.Throws<IndexOutOfRangeException>(() => item.ToChar(2));
             Assert.Throws<IndexOutOfRangeException>(() => item.CopyMemory(new byte[2048], 0, 2048));
             Assert.Throws<IndexOutOfRangeException>(() => item.SetLength(1025));
             Assert.Throws<IndexOutOfRangeException>(() => item.CopyMemoryTo(new byte[8], 0, 4));

@@ -71,6 +71,10 @@ namespace RENBEMEX.Common.Tests
             Methods.PadLeftFix(42, fix, 0);
             Assert.Equal((byte)WFHMode.COMPRESSION, fix[0]);
             Assert.Equal("00042", Encoding.ASCII.GetString(fix, 1, 5));
+
+            byte[] shiftedFix = new byte[] { 0xEE, 0xEE, 0xEE, 0xEE, 0, 0, 0, 0, 0, 0, 0xEE, 0xEE };
+            Methods.PadLeftFix(42, shiftedFix, 4, WFHMode.COMPRESSION);
+            Assert.Equal(new byte[] { 0xEE, 0xEE, 0xEE, 0xEE, 5, 0x30, 0x30, 0x30, 0x34, 0x32, 0xEE, 0xEE }, shiftedFix);
         }
 
         [Fact]
@@ -155,6 +159,15 @@ namespace RENBEMEX.Common.Tests
             value = 1237;
             Methods.Round(ref value, 0);
             Assert.Equal(1237, value);
+            value = -1238;
+            Methods.Round(ref value, 5);
+            Assert.Equal(-1240, value);
+            value = -1237;
+            Methods.Round(ref value, 5);
+            Assert.Equal(-1235, value);
+            value = -1236;
+            Methods.Round(ref value, 10);
+            Assert.Equal(-1240, value);
         }
 
         [Fact]

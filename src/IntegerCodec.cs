@@ -31,6 +31,17 @@ namespace RENBEMEX.Common
                 return new IntegerValue((int)value);
         }
 
+        /// <summary>
+        /// Reads the next byte of an encoded value; a stream that ends before the stop byte throws.
+        /// </summary>
+        protected static uint ReadByte(Stream inStream)
+        {
+            int read = inStream.ReadByte();
+            if (read < 0)
+                throw new EndOfStreamException("Stream ended before the stop bit of an integer");
+            return (uint)read;
+        }
+
 
         /// <summary>
         /// returns the byte array size for the UINT value
@@ -234,7 +245,7 @@ namespace RENBEMEX.Common
                 uint value;
                 do
                 {
-                    value = (uint)inStream.ReadByte();
+                    value = ReadByte(inStream);
                     decodedValue = (long)((decodedValue << 7) | ((uint)(value) & 0x7F));
                 } while ((value & 0x80) == 0);
             }
@@ -324,13 +335,13 @@ namespace RENBEMEX.Common
             long decodedValue = 0;
             try
             {
-                uint value = (uint)inStream.ReadByte();
+                uint value = ReadByte(inStream);
                 if ((value & 0x40) > 0)
                     decodedValue = -1;
                 decodedValue = (long)((decodedValue << 7) | ((uint)(value) & 0x7F));
                 while ((value & 0x80) == 0)
                 {
-                    value = (uint)inStream.ReadByte();
+                    value = ReadByte(inStream);
                     decodedValue = (long)((decodedValue << 7) | ((uint)(value) & 0x7F));
                 }
             }

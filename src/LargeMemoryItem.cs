@@ -13,7 +13,7 @@ namespace RENBEMEX.Common
         #region Properties
         #region Private Members
         LargeMemoryPool Pool;
-        LargeMemoryState State;
+        internal LargeMemoryState State;
         #endregion
 
         public byte[] Data { get { return m_Data; } }

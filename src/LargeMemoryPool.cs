@@ -61,12 +61,12 @@ namespace RENBEMEX.Common
             while (totalMemory < poolSizeNeeded)
             {
                 byte[] ByteArray = new byte[ByteArySize];
-                handles.Add(GCHandle.Alloc(ByteArray));
                 lock (LockObject)
                 {
+                    handles.Add(GCHandle.Alloc(ByteArray));
                     ByteArrayList.Add(ByteArray);
+                    PoolFootPrint += ByteArySize;
                 }
-                PoolFootPrint += ByteArySize;
                 for (int j = 0; j < ByteArySize; j += ItemSize)
                 {
                     
@@ -85,8 +85,8 @@ namespace RENBEMEX.Common
             lock (LockObject)
             {
                 ByteArrayList.Add(ByteArray);
+                PoolFootPrint += unExpectedSize;
             }
-            PoolFootPrint += unExpectedSize;
             memory = new LargeMemoryItem(this, ByteArray, 0, unExpectedSize);
             return memory;
         }
@@ -108,7 +108,9 @@ namespace RENBEMEX.Common
                 {
                     AddMemory();
                 }
-                while (!MemoryItems.TryDequeue(out resultItem)) ;
+                // Another thread took the last item between the check and here: add more.
+                while (!MemoryItems.TryDequeue(out resultItem))
+                    AddMemory();
 
             }
             else
@@ -126,8 +128,20 @@ namespace RENBEMEX.Common
         public void FreeMemory(ILargeMemoryItem memoryItem)
         {
             LargeMemoryItem item = (LargeMemoryItem)memoryItem;
+            if (item.State == LargeMemoryState.Free)
+                return;
             Interlocked.Increment(ref m_CountOfPoolItemsFreed);
             item.Free();
+            if (item.Capacity > ItemSize)
+            {
+                // A larger request's own block is released, not kept for item-size requests.
+                lock (LockObject)
+                {
+                    ByteArrayList.Remove(item.Data);
+                    PoolFootPrint -= item.Capacity;
+                }
+                return;
+            }
             
             MemoryItems.Enqueue(item);
         }

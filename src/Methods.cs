@@ -326,11 +326,18 @@ namespace RENBEMEX.Common
                 int Bytes = Marshal.SizeOf(structType);
 
                 IntPtr myIntPtr = Marshal.AllocCoTaskMem(Bytes);
-                Marshal.Copy(byteArray, 0, myIntPtr, Math.Min(byteArray.Length, Bytes));
+                object obj;
+                try
+                {
+                    Marshal.Copy(byteArray, 0, myIntPtr, Math.Min(byteArray.Length, Bytes));
 
-                object obj = Activator.CreateInstance(structType, true);
-                obj = Marshal.PtrToStructure(myIntPtr, structType);
-                Marshal.FreeCoTaskMem(myIntPtr);
+                    obj = Activator.CreateInstance(structType, true);
+                    obj = Marshal.PtrToStructure(myIntPtr, structType);
+                }
+                finally
+                {
+                    Marshal.FreeCoTaskMem(myIntPtr);
+                }
                 myIntPtr = IntPtr.Zero;
 
                 return obj;
@@ -351,11 +358,16 @@ namespace RENBEMEX.Common
             var Bytes = Marshal.SizeOf(typeof(T));
 
             var rawDatas = Marshal.AllocCoTaskMem(Bytes);
-            Marshal.Copy(data, StartIdx, rawDatas, Math.Min(srcLen, Bytes));
-
             object obj = null;
-            obj = Marshal.PtrToStructure(rawDatas, typeof(T));
-            Marshal.FreeCoTaskMem(rawDatas);
+            try
+            {
+                Marshal.Copy(data, StartIdx, rawDatas, Math.Min(srcLen, Bytes));
+                obj = Marshal.PtrToStructure(rawDatas, typeof(T));
+            }
+            finally
+            {
+                Marshal.FreeCoTaskMem(rawDatas);
+            }
             rawDatas = IntPtr.Zero;
             return (T)obj;
         }
@@ -369,11 +381,16 @@ namespace RENBEMEX.Common
             var Bytes = Marshal.SizeOf(typeof(T));
 
             var rawDatas = Marshal.AllocCoTaskMem(Bytes);
-            Marshal.Copy(data, 0, rawDatas, Bytes);
-
-            object obj = null;            
-            obj = Marshal.PtrToStructure(rawDatas, typeof(T));
-            Marshal.FreeCoTaskMem(rawDatas);
+            object obj = null;
+            try
+            {
+                Marshal.Copy(data, 0, rawDatas, Bytes);
+                obj = Marshal.PtrToStructure(rawDatas, typeof(T));
+            }
+            finally
+            {
+                Marshal.FreeCoTaskMem(rawDatas);
+            }
             rawDatas = IntPtr.Zero;
             return (T)obj;
         }
@@ -405,12 +422,18 @@ namespace RENBEMEX.Common
 
 
             IntPtr pBytes = Marshal.AllocCoTaskMem((Int32)(Bytes));
+            object obj;
+            try
+            {
+                Marshal.Copy(byteArray, offset, pBytes, Bytes);
+                obj = Activator.CreateInstance(structType);
 
-            Marshal.Copy(byteArray, offset, pBytes, Bytes);
-            object obj = Activator.CreateInstance(structType);
-
-            obj = Marshal.PtrToStructure(pBytes, structType);
-            Marshal.FreeCoTaskMem(pBytes);
+                obj = Marshal.PtrToStructure(pBytes, structType);
+            }
+            finally
+            {
+                Marshal.FreeCoTaskMem(pBytes);
+            }
             pBytes = IntPtr.Zero;
 
             return obj;
@@ -595,9 +618,15 @@ namespace RENBEMEX.Common
             // Overwrites filepath with the list as XML written in ASCII. DeSerializeArrayList
             // reads the same format back with the same encoding.
             StreamWriter fs = new StreamWriter(filepath, false, System.Text.Encoding.ASCII);
-            XmlSerializer serializer = new XmlSerializer(typeof(ArrayList));
-            serializer.Serialize(fs, list);
-            fs.Close();
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(ArrayList));
+                serializer.Serialize(fs, list);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
         /// <summary>
         /// Returns Arraylist from serialized xml
@@ -609,8 +638,15 @@ namespace RENBEMEX.Common
             StreamReader fs = new StreamReader(filepath, Encoding.ASCII);
             Type lt = typeof(ArrayList);
             XmlSerializer serializer = new XmlSerializer(lt);
-            ArrayList ret = (ArrayList)serializer.Deserialize(fs);
-            fs.Close();
+            ArrayList ret;
+            try
+            {
+                ret = (ArrayList)serializer.Deserialize(fs);
+            }
+            finally
+            {
+                fs.Close();
+            }
             return ret;
         }
         public static string GetUniqueID()
@@ -841,11 +877,12 @@ namespace RENBEMEX.Common
 
         /// <summary>
         /// Reverses the eight bytes of the double to convert between big-endian and host order. The
-        /// result passes through the shared byteDoubleOut buffer before it is read back.
+        /// result passes through a buffer of the call's own, so threads can convert at once.
         /// </summary>
         public static double GetTwiddleValue(double val)
         {
             byte[] bytesIn = BitConverter.GetBytes(val);
+            byte[] byteDoubleOut = new byte[8];
 
             for (int i = 0; i < bytesIn.Length; i++)
             {
@@ -947,14 +984,22 @@ namespace RENBEMEX.Common
                 request.ContentLength = contentBytes.Length;
 
                 var stream = request.GetRequestStream();
-                stream.Write(contentBytes, 0, contentBytes.Length);
-                stream.Close();
+                try
+                {
+                    stream.Write(contentBytes, 0, contentBytes.Length);
+                }
+                finally
+                {
+                    stream.Close();
+                }
                 // The response body is not read. Closing the response releases the connection.
                 var res = request.GetResponse();
                 res.Close();
             }
             catch (Exception e)
             {
+                // An error status comes as a WebException whose response holds the connection.
+                (e as WebException)?.Response?.Close();
                 ExceptionMgr.Publish(e);
             }
         

@@ -43,5 +43,12 @@ namespace RENBEMEX.Common.Tests
             Assert.Equal(72057594037927936L, RoundTrip(TypeCodec.Uint, 72057594037927936L));
             Assert.Equal(72057594037927935L, RoundTrip(TypeCodec.Uint, 72057594037927935L));
         }
+
+        [Fact]
+        public void AStreamEndingBeforeTheStopBitThrows()
+        {
+            Assert.Throws<EndOfStreamException>(() => TypeCodec.Uint.Decode(new MemoryStream(new byte[] { 0x02 })));
+            Assert.Throws<EndOfStreamException>(() => TypeCodec.SInt.Decode(new MemoryStream(new byte[] { 0x02 })));
+        }
     }
 }

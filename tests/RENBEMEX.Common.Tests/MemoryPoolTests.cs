@@ -21,16 +21,21 @@ namespace RENBEMEX.Common.Tests
             item.FreeMemory();
             Assert.Equal(free, pool.MemoryItems.Count);
             Assert.Equal(0, item.Length);
+            item.Dispose();
+            Assert.Equal(free, pool.MemoryItems.Count);
         }
 
         [Fact]
         public void ALargerRequestGetsItsOwnBlock()
         {
             var pool = new LargeMemoryPool(1024, 10);
-            int free = pool.MemoryItems.Count;
+            int free = pool.MemoryItems.Count, arrays = pool.ByteArrayList.Count;
             ILargeMemoryItem item = pool.GetMemory(5000);
             Assert.Equal(5000, item.Capacity);
             Assert.Equal(free, pool.MemoryItems.Count);
+            item.FreeMemory();
+            Assert.Equal(free, pool.MemoryItems.Count);
+            Assert.Equal(arrays, pool.ByteArrayList.Count);
         }
 
         [Fact]

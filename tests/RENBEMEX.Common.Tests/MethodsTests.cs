@@ -48,6 +48,22 @@ namespace RENBEMEX.Common.Tests
             Assert.Equal(0x01020304, Methods.GetTwiddleValue(0x04030201));
             Assert.Equal(0, Methods.GetTwiddleValue(538976288));
             Assert.Equal(1.5, Methods.GetTwiddleValue(Methods.GetTwiddleValue(1.5)));
+            // Two threads converting at once each get their own value back.
+            bool mixed = false;
+            var threads = new System.Threading.Thread[2];
+            for (int n = 0; n < 2; n++)
+            {
+                double value = n + 1.5, twiddled = Methods.GetTwiddleValue(value);
+                threads[n] = new System.Threading.Thread(() =>
+                {
+                    for (int i = 0; i < 200000; i++)
+                        mixed |= Methods.GetTwiddleValue(value) != twiddled;
+                });
+                threads[n].Start();
+            }
+            foreach (var thread in threads)
+                thread.Join();
+            Assert.False(mixed);
 
             Assert.Equal("AB", Methods.GetString(new byte[] { 0x41, 0x42, 0x20, 0, 0x43 }));
             Assert.Equal(Encoding.ASCII.GetBytes("AB  \0"), Methods.GetByteArray("AB", 5));

@@ -26,7 +26,7 @@ namespace RENBEMEX.Common
             {
                 OnStart(false);
             }
-            if (m_CurrentState != AppBlockState.Started && m_CurrentState != AppBlockState.Initialized)
+            if (m_CurrentState != AppBlockState.Started && m_CurrentState != AppBlockState.Starting && m_CurrentState != AppBlockState.Initialized)
             {
                 Notifier.Notify("");
                 Notifier.Notify(GetCaption(AppBlockState.Starting));

@@ -214,9 +214,10 @@ namespace RENBEMEX.Common
                     CounterCreationDataCollection collections = new CounterCreationDataCollection(counterCreationData);
 
                     // If creation throws, only the message is printed and the instance is not
-                    // added to any store, but it can still be used.
+                    // added to any store, but it can still be used. Unknown leaves the category open
+                    // to named instances (as AutoQueue's) as well as to the unnamed counter.
                     PerformanceCounterCategory appPerformanceCounters = PerformanceCounterCategory.Create(Category, Category,
-                            PerformanceCounterCategoryType.SingleInstance, collections);
+                            PerformanceCounterCategoryType.Unknown, collections);
                 }
 
                 // This overload always registers the instance in the technical store.
@@ -265,7 +266,7 @@ namespace RENBEMEX.Common
                     CounterCreationDataCollection collections = new CounterCreationDataCollection(counterCreationData);
 
                     PerformanceCounterCategory appPerformanceCounters = PerformanceCounterCategory.Create(Category, Category,
-                            PerformanceCounterCategoryType.SingleInstance, collections);
+                            PerformanceCounterCategoryType.Unknown, collections);
                 }
 
                 if (CategoryType == PerformanceCategoryType.TECHNICAL)
@@ -313,52 +314,48 @@ namespace RENBEMEX.Common
         private PerformanceCounter GetPerformanceCounter(string counter, string instance)
         {
 
-            // The cache lock is held only for the lookup and for the store, not while the counter
-            // is built. Two callers that miss the same key at once each build a counter, and the
-            // later store replaces the earlier one.
+            // The cache lock is held from the lookup to the store, so two callers that miss the
+            // same key at once build and zero the counter only once.
             CounterKey key = new CounterKey(counter, instance);
 
             PerformanceCounter performanceCounter = null;
             lock (CounterInformation)
             {
                 CounterInformation.TryGetValue(key, out performanceCounter);
-            }
-            try
-            {
-                if (performanceCounter == null)
+                try
                 {
+                    if (performanceCounter == null)
+                    {
 
-                    // A blank or whitespace-only instance name opens the counter without an
-                    // instance. A null instance throws here; the catch below handles it and null
-                    // is returned, so the Update methods do nothing.
-                    if (instance.Trim().Length > 0)
-                    {
-                        // Passing readOnly false makes the counter writable, which RawValue and
-                        // Increment need.
-                        performanceCounter = new PerformanceCounter(Category, counter, instance, false);
-                    }
-                    else
-                    {
-                        performanceCounter = new PerformanceCounter(Category, counter, false);
-                    }
-                    lock (lockObject)
-                    { 
-                        // Writing 1 and then 0 leaves every newly cached counter at zero, whatever
-                        // value it held before.
-                        performanceCounter.RawValue = 1;
-                        performanceCounter.RawValue = 0;
-                    }
-                    lock (CounterInformation)
-                    {
+                        // A blank or whitespace-only instance name opens the counter without an
+                        // instance. A null instance throws here; the catch below handles it and null
+                        // is returned, so the Update methods do nothing.
+                        if (instance.Trim().Length > 0)
+                        {
+                            // Passing readOnly false makes the counter writable, which RawValue and
+                            // Increment need.
+                            performanceCounter = new PerformanceCounter(Category, counter, instance, false);
+                        }
+                        else
+                        {
+                            performanceCounter = new PerformanceCounter(Category, counter, false);
+                        }
+                        lock (lockObject)
+                        { 
+                            // Writing 1 and then 0 leaves every newly cached counter at zero, whatever
+                            // value it held before.
+                            performanceCounter.RawValue = 1;
+                            performanceCounter.RawValue = 0;
+                        }
                         CounterInformation[key] = performanceCounter;
                     }
                 }
-            }
-            catch (Exception e)
-            {
-                // On failure the error is only printed. The method returns null if construction
-                // failed, or the built but uncached counter if a later step failed.
-                Console.WriteLine(e.Message);
+                catch (Exception e)
+                {
+                    // On failure the error is only printed. The method returns null if construction
+                    // failed, or the built but uncached counter if a later step failed.
+                    Console.WriteLine(e.Message);
+                }
             }
 
             return performanceCounter;
@@ -467,27 +464,24 @@ namespace RENBEMEX.Common
             {
                 // ReadCategory returns one InstanceDataCollection per counter, each mapping
                 // instance names to samples. The collections are copied to arrays so they can be
-                // indexed.
+                // indexed, and each pass of the outer loop reports its own counter.
                 InstanceDataCollectionCollection instanceDataCollection = counterCategory.ReadCategory();
                 for (int index = 0; index < instanceDataCollection.Count; index++)
                 {
                     InstanceDataCollection[] instanceCollection = new InstanceDataCollection[instanceDataCollection.Values.Count];
                     instanceDataCollection.Values.CopyTo(instanceCollection, 0);
 
-                    for (int index2 = 0; index2 < instanceCollection.Length; index2++)
-                    {
-                        InstanceData[] instanceData = new InstanceData[instanceCollection[index2].Values.Count];
-                        instanceCollection[index2].Values.CopyTo(instanceData, 0);
+                    InstanceData[] instanceData = new InstanceData[instanceCollection[index].Values.Count];
+                    instanceCollection[index].Values.CopyTo(instanceData, 0);
 
-                        for (int instanceIndex = 0; instanceIndex < instanceData.Length; instanceIndex++)
-                        {
-                            // Each entry is appended as counter_instance=value| so a counter Count
-                            // with instance Q1 holding 5 adds Count_Q1=5|.
-                            appPerformanceData = appPerformanceData
-                                                    + instanceCollection[index2].CounterName + "_"
-                                                    + instanceData[instanceIndex].InstanceName + "="
-                                                    + instanceData[instanceIndex].RawValue.ToString() + "|";
-                        }
+                    for (int instanceIndex = 0; instanceIndex < instanceData.Length; instanceIndex++)
+                    {
+                        // Each entry is appended as counter_instance=value| so a counter Count
+                        // with instance Q1 holding 5 adds Count_Q1=5|.
+                        appPerformanceData = appPerformanceData
+                                                + instanceCollection[index].CounterName + "_"
+                                                + instanceData[instanceIndex].InstanceName + "="
+                                                + instanceData[instanceIndex].RawValue.ToString() + "|";
                     }
 
                 }

@@ -20,7 +20,8 @@ namespace RENBEMEX.Common
 
         public AppTrace(string FileName)
         {
-            if (!Directory.Exists(Path.GetDirectoryName(FileName)))
+            // A plain file name has no directory part and goes to the current directory.
+            if (Path.GetDirectoryName(FileName).Length > 0 && !Directory.Exists(Path.GetDirectoryName(FileName)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(FileName));
             }

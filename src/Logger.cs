@@ -66,7 +66,7 @@ namespace RENBEMEX.Common
         {
 
             string dirpath = Path.GetDirectoryName(strpath);
-            if (!Directory.Exists(dirpath))
+            if (dirpath.Length > 0 && !Directory.Exists(dirpath))
             {
                 Directory.CreateDirectory(dirpath);
             }

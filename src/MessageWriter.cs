@@ -15,7 +15,7 @@ namespace RENBEMEX.Common
         {
             try
             {
-                if (!Directory.Exists(Path.GetDirectoryName(FileName)))
+                if (Path.GetDirectoryName(FileName).Length > 0 && !Directory.Exists(Path.GetDirectoryName(FileName)))
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(FileName));
                 }

@@ -65,10 +65,9 @@ namespace RENBEMEX.Common
                 }
                 System.Console.WriteLine(_message);
             }
-            if (Notification != null)
-            {
-                Notification(null, new NotificationEventArgs(System.DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss.fff") + " " + _message + Environment.NewLine));
-            }
+            // The event is read once, so a handler removed on another thread meanwhile can't leave
+            // a null call.
+            Notification?.Invoke(null, new NotificationEventArgs(System.DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss.fff") + " " + _message + Environment.NewLine));
         }
 
         /// <summary>

@@ -197,13 +197,14 @@ namespace RENBEMEX.Common
                     }
                 }
                 hostList.Add(new HostInfo(id, ip));
-            }
 
-            // Signals only on the move from empty to one host, which is the case where StartPing
-            // may be waiting.
-            if (hostList.Count == 1)
-            {
-                PingThreadSignal.Set();
+                // Signals only on the move from empty to one host, which is the case where StartPing
+                // may be waiting. The count is read under the lock, so of two Adds at once to an
+                // empty list, the first signals.
+                if (hostList.Count == 1)
+                {
+                    PingThreadSignal.Set();
+                }
             }
         }
 
@@ -236,10 +237,10 @@ namespace RENBEMEX.Common
             string sLog = Environment.NewLine + sData + " Pinging with " + sData.Length + " bytes of data: ---> ";
 
             // Only success and timeout add a result, so any other status logs just the "Pinging
-            // with" text. On success the TTL is read from reply.Options.
+            // with" text. On success the TTL is read from reply.Options, which an IPv6 reply lacks.
             if (reply.Status == IPStatus.Success)
             {
-                sLog = sLog + "Reply From " + hostInfo.ToString() + ", bytes=" + reply.Buffer.Length + " TTL=" + reply.Options.Ttl.ToString() + Environment.NewLine;
+                sLog = sLog + "Reply From " + hostInfo.ToString() + ", bytes=" + reply.Buffer.Length + (reply.Options == null ? "" : " TTL=" + reply.Options.Ttl.ToString()) + Environment.NewLine;
 
             }
             else if (reply.Status == IPStatus.TimedOut)

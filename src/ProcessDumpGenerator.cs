@@ -35,12 +35,14 @@ namespace RENBEMEX.Common
             FileStream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                fs = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite);
                 MINIDUMP_TYPE dumpType = MINIDUMP_TYPE.MiniDumpWithDataSegs | MINIDUMP_TYPE.MiniDumpWithFullMemory | MINIDUMP_TYPE.MiniDumpWithHandle
                     | MINIDUMP_TYPE.MiniDumpWithIndirectlyReferenced | MINIDUMP_TYPE.MiniDumpWithProcessThreadData | MINIDUMP_TYPE.MiniDumpWithPrivateReadWriteMemory
                     | MINIDUMP_TYPE.MiniDumpWithFullMemoryInfo | MINIDUMP_TYPE.MiniDumpWithThreadInfo;
-                MiniDumpWriteDump(Process.GetCurrentProcess().Handle, Process.GetCurrentProcess().Id, fs.SafeFileHandle.DangerousGetHandle(), dumpType, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
-                Logger.WriteLine("Dump File Craeted successfully with the filename : " + fileName);
+                if (MiniDumpWriteDump(Process.GetCurrentProcess().Handle, Process.GetCurrentProcess().Id, fs.SafeFileHandle.DangerousGetHandle(), dumpType, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero))
+                    Logger.WriteLine("Dump File Craeted successfully with the filename : " + fileName);
+                else
+                    ExceptionMgr.Publish("Error in creating the Dump file");
             }
             catch (Exception)
             {

@@ -63,6 +63,12 @@ namespace RENBEMEX.Common.Tests
             file.Write("def");
             file.Close();
             Assert.Equal("abcdef", System.IO.File.ReadAllText(path));
+
+            // A plain file name goes to the current directory.
+            string plain = Guid.NewGuid() + ".txt";
+            new File(plain).Close();
+            Assert.True(System.IO.File.Exists(plain));
+            System.IO.File.Delete(plain);
         }
 
         [Fact]

@@ -20,6 +20,14 @@ namespace RENBEMEX.Common.Tests
             writer.Dispose();
 
             Assert.Equal(new byte[] { 3, 0, 1, 2, 3, 1, 0, 9 }, System.IO.File.ReadAllBytes(path));
+
+            // A plain file name goes to the current directory.
+            string plain = Guid.NewGuid() + ".bin";
+            writer = new MessageWriter(plain);
+            writer.WriteByteData(new byte[] { 5 });
+            writer.Dispose();
+            Assert.Equal(new byte[] { 1, 0, 5 }, System.IO.File.ReadAllBytes(plain));
+            System.IO.File.Delete(plain);
         }
 
         [Fact]

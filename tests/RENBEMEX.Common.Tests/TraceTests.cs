@@ -20,6 +20,12 @@ namespace RENBEMEX.Common.Tests
             Assert.Contains(" :low line" + Environment.NewLine, text);
             Assert.Contains(" :normal text", text);
             Assert.DoesNotContain("very high line", text);
+
+            // A plain file name goes to the current directory.
+            string plain = Guid.NewGuid() + ".log";
+            new AppTrace(plain).Dispose();
+            Assert.True(System.IO.File.Exists(plain));
+            System.IO.File.Delete(plain);
         }
 
         [Fact]

@@ -364,12 +364,19 @@ namespace RENBEMEX.Common
             string configfilenameformis = System.Environment.CurrentDirectory.ToString() + "\\MISDlls\\TenantConfig.xml";
             if (System.IO.File.Exists(configfilenameformis) == true)
             {
-                StreamReader reader = new StreamReader(configfilenameformis, System.Text.Encoding.ASCII);
+                StreamReader reader = new StreamReader(configfilenameformis, System.Text.Encoding.UTF8);
                 Type objType = typeof(TenantConfig);
                 XmlSerializer ser = new XmlSerializer(objType);
 
-                TenantConfig obj = (TenantConfig)ser.Deserialize(reader);
-                TenantConfig = obj;
+                try
+                {
+                    TenantConfig obj = (TenantConfig)ser.Deserialize(reader);
+                    TenantConfig = obj;
+                }
+                finally
+                {
+                    reader.Close();
+                }
             }
             else
             {

@@ -230,6 +230,7 @@ namespace RENBEMEX.Common
             }
             catch (Exception ex)
             {
+                Notifier.Notify("catch " + ex.StackTrace.ToString() + "   Server details could not be read.");
                 return strJSON;
             }
 
@@ -289,6 +290,8 @@ namespace RENBEMEX.Common
                     if(ipWebResponse.StatusDescription != "OK")
                     {
                         Notifier.Notify("Connection count_increase not updated in Webservice for (PSBS) : " + sbsmaxid);
+                        ipWebResponse.Close();
+                        return false;
                     }
 
                     ipWebResponse.Close();
@@ -351,6 +354,7 @@ namespace RENBEMEX.Common
                     if (ipWebResponse.StatusDescription != "OK")
                     {
                             Notifier.Notify("Connection count_increase not updated in Webservice for(SBS) : " + sbsmaxid);
+                            ipWebResponse.Close();
                             return false;
                     }
                     else
@@ -435,6 +439,7 @@ namespace RENBEMEX.Common
                 
                 if (webResponse == null || isTobeKilled)
                 {
+                        webResponse?.Close();
                         return;
                 }
 
@@ -514,6 +519,7 @@ namespace RENBEMEX.Common
                     if (ipWebResponse.StatusDescription != "OK")
                     {
                         Notifier.Notify("Connection count_decrease not updated in Webservice for : " + sbsmaxid);
+                        ipWebResponse.Close();
                         return false;
                     }
                     ipWebResponse.Close();

@@ -14,26 +14,41 @@ namespace RENBEMEX.Common
 
 		public void ReadXML(string filepath)
 		{
-			//Reads the file
-            StreamReader r = new StreamReader(filepath, Encoding.ASCII);
+			//Reads the file; UTF-8 reads ASCII files as they are and keeps other characters
+            StreamReader r = new StreamReader(filepath, Encoding.UTF8);
 
             Type thisclass = this.GetType();
 			XmlSerializer x = new XmlSerializer(thisclass);
 
-			Config temp = (Config)(x.Deserialize(r));//Deserializes xml back to  an object instance of the config
-			r.Close();
+			Config temp;
+			try
+			{
+				temp = (Config)(x.Deserialize(r));//Deserializes xml back to  an object instance of the config
+			}
+			finally
+			{
+				r.Close();
+			}
 			SetNewValues(temp);//Copies passed config class values to current class
                         }
 		public void ReadTenantXML(string filepath)
 		{
 			//Reads the file
-			StreamReader r = new StreamReader(filepath, Encoding.ASCII);
+			StreamReader r = new StreamReader(filepath, Encoding.UTF8);
 
 			Type thisclass = this.GetType();
 			XmlSerializer x = new XmlSerializer(thisclass);
 
-			TenantConfig temp = (TenantConfig)(x.Deserialize(r));//Deserializes xml back to  an object instance of the config
-			r.Close();
+			TenantConfig temp;
+			try
+			{
+				temp = (TenantConfig)(x.Deserialize(r));//Deserializes xml back to  an object instance of the config
+			}
+			finally
+			{
+				r.Close();
+			}
+			SetNewValues(temp);//Copies passed config class values to current class
 		}
 
 		public void WriteXML(string filepath)

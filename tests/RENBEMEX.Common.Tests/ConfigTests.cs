@@ -128,11 +128,21 @@ namespace RENBEMEX.Common.Tests
             Assert.Equal(written + "<!-- edited -->", System.IO.File.ReadAllText(path));
         }
 
+        public class NamedTenant : TenantConfig
+        {
+            public string Name;
+            protected override void SetNewValues(Config tempConfig) { Name = ((NamedTenant)tempConfig).Name; }
+        }
+
         [Fact]
         public void TenantXmlIsReadAndOtherFilesAreRefused()
         {
             new TenantConfig().WriteXML(MISDlls("TenantConfig.xml"));
             new TenantConfig().ReadTenantXML(MISDlls("TenantConfig.xml"));
+            new NamedTenant { Name = "Desk" }.WriteXML(MISDlls("Named.xml"));
+            var named = new NamedTenant();
+            named.ReadTenantXML(MISDlls("Named.xml"));
+            Assert.Equal("Desk", named.Name);
             new DBConfig().WriteXML(MISDlls("Other.xml"));
             Assert.Throws<InvalidOperationException>(() => new TenantConfig().ReadTenantXML(MISDlls("Other.xml")));
         }

@@ -76,12 +76,6 @@ namespace RENBEMEX.Common
         /// ASCII '0' digits.
         /// </summary>
         private static byte[] ZeroByteNumFIX = new byte[] { 0x02, 0x30, 0x30, 0x30, 0x30, 0x30 };
-        
-        /// <summary>
-        /// Scratch buffer reused by GetTwiddleValue(double) on every call, so all callers on any
-        /// thread share this one array.
-        /// </summary>
-        private static byte[] byteDoubleOut = new byte[8];
 
         #region Segments
 

@@ -86,7 +86,7 @@ namespace RENBEMEX.Common
         private const int OMS_SEGMENT_MCX = 0x00000010;
         private const int OMS_SEGMENT_MCX_SPT = 0x00000020;
         private const int OMS_SEGMENT_NCDEX = 0x00000040;
-        private const int OMS_SEGMENT_NCDEEX_SPT = 0x00000080;
+        private const int OMS_SEGMENT_NCDEX_SPT = 0x00000080;
         private const int OMS_SEGMENT_MCXSX = 0x00000400;
         private const int OMS_SEGMENT_MCXSX_SPT = 0x00000401;
         private const int OMS_SEGMENT_NSECDS = 0x00000800;
@@ -744,7 +744,7 @@ namespace RENBEMEX.Common
         /// </summary>
         public static int EncodedToken(int MarketSegmentID, int Token)
         {
-            return (int)(((Constants.ConstantsObj.TOKEN_MULTIPLIER) * GetencodedMarketSegment(MarketSegmentID)) + Token);
+            return (int)(((Constants.ConstantsObj.TOKEN_MULTIPLIER) * GetEncodedMarketSegment(MarketSegmentID)) + Token);
         }
 
         /// <summary>
@@ -753,7 +753,7 @@ namespace RENBEMEX.Common
         /// </summary>
         /// <param name="nMarketSegment"></param>
         /// <returns></returns>
-        private static int GetencodedMarketSegment(int nMarketSegment)
+        private static int GetEncodedMarketSegment(int nMarketSegment)
         {
             // Segment ids are bit flags, some with a low bit added, and can be as large as
             // 0x20000000. Mapping them to small ordinals keeps the product with TOKEN_MULTIPLIER
@@ -777,7 +777,7 @@ namespace RENBEMEX.Common
                 case 0x00000800: return 14;
                 case 0x00000801: return 20;
                 case 0x00001000: return 15;
-                case 0x00001001: return OMS_SEGMENT_MCX;
+                case 0x00001001: return 16;
                 case 0x00004000: return 17;
                 case 0x00002000: return 18;
                 case 0x00008000: return 21;
@@ -790,7 +790,7 @@ namespace RENBEMEX.Common
                 case 0x00040001: return 28;
                 case 0x00200000: return 29;
                 case 0x00400001: return 31;
-                case 0x00400002: return OMS_SEGMENT_MCX_SPT;
+                case 0x00400002: return 32;
                 case 0x02000000: return 30;
                 case 0x08000000: return 40;
                 case 0x08000001: return 41;
@@ -831,7 +831,7 @@ namespace RENBEMEX.Common
         {
             int nEncoded = EncodedToken(MarketSegmentId, Token);
             string val = "";
-            if ((Token == 5001) && (MarketSegmentId == OMS_SEGMENT_NCDEEX_SPT))
+            if ((Token == 5001) && (MarketSegmentId == OMS_SEGMENT_NCDEX_SPT))
             {
                 val = "";
             }

@@ -361,7 +361,7 @@ namespace RENBEMEX.Common
             {
                 StoreConfig.TypeOfPacking = tempanyconfig.StoreConfig.TypeOfPacking;
             }
-            string configfilenameformis = System.Environment.CurrentDirectory.ToString() + "\\MISDlls\\TenantConfig.xml";
+            string configfilenameformis = System.Environment.CurrentDirectory + "\\MISDlls\\TenantConfig.xml";
             if (System.IO.File.Exists(configfilenameformis) == true)
             {
                 StreamReader reader = new StreamReader(configfilenameformis, System.Text.Encoding.UTF8);
@@ -388,7 +388,7 @@ namespace RENBEMEX.Common
         public void WriteIntialConfigToXML()
         {
 
-            FileInfo info = new FileInfo(System.Environment.CurrentDirectory.ToString() + "\\MISDlls\\Config.xml");
+            FileInfo info = new FileInfo(System.Environment.CurrentDirectory + "\\MISDlls\\Config.xml");
             if (info.Exists == true)
             {
                 return;
@@ -421,7 +421,7 @@ namespace RENBEMEX.Common
 
 
             System.Collections.ArrayList guidblist = new System.Collections.ArrayList();
-            guidblist.Add((int)12);
+            guidblist.Add(12);
             distributor.AddUDPConnectionProfile(new UDPConnectionProfile("UDP1", "203.0.113.255", 9000, "", "239.255.255.255", guidblist));
             distributor.TCPLocalPort = 8687;
             DistributionConfig = distributor;
@@ -432,7 +432,7 @@ namespace RENBEMEX.Common
             WebSeviceConfig = webservice;
 
 
-            string path = System.Environment.CurrentDirectory.ToString() +"\\MISDlls\\Config.xml";
+            string path = System.Environment.CurrentDirectory +"\\MISDlls\\Config.xml";
             try
             {
                 WriteXML(path);

@@ -506,7 +506,7 @@ namespace RENBEMEX.Common
             }
             for (int ctr = 0; ctr < copy.Length; ctr++)
             {
-                counter = (AppPerformance)copy[ctr];
+                counter = copy[ctr];
                 counters = counters + counter.GetAppCounters();
 
             }
@@ -519,7 +519,7 @@ namespace RENBEMEX.Common
             }
             for (int ctr = 0; ctr < copy.Length; ctr++)
             {
-                counter = (AppPerformance)copy[ctr];
+                counter = copy[ctr];
                 counters = counters + counter.GetAppCounters();
 
             }
@@ -548,7 +548,7 @@ namespace RENBEMEX.Common
                         }
                         for (int ctr = 0; ctr < copy.Length; ctr++)
                         {
-                            counter = (AppPerformance)copy[ctr];
+                            counter = copy[ctr];
                             counters = counters + counter.GetAppCounters();
 
                         }
@@ -566,7 +566,7 @@ namespace RENBEMEX.Common
                         }
                         for (int ctr = 0; ctr < copy.Length; ctr++)
                         {
-                            counter = (AppPerformance)copy[ctr];
+                            counter = copy[ctr];
                             counters = counters + counter.GetAppCounters();
 
                         }

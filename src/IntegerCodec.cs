@@ -246,8 +246,8 @@ namespace RENBEMEX.Common
                 do
                 {
                     value = ReadByte(inStream);
-                    decodedValue = (long)((decodedValue << 7) | ((uint)(value) & 0x7F));
-                } while ((value & 0x80) == 0);
+                    decodedValue = (decodedValue << 7) | (value & 0x7F);
+                } while ((value & StopBit) == 0);
             }
             catch (IOException)
             {
@@ -338,11 +338,11 @@ namespace RENBEMEX.Common
                 uint value = ReadByte(inStream);
                 if ((value & 0x40) > 0)
                     decodedValue = -1;
-                decodedValue = (long)((decodedValue << 7) | ((uint)(value) & 0x7F));
-                while ((value & 0x80) == 0)
+                decodedValue = (decodedValue << 7) | (value & 0x7F);
+                while ((value & StopBit) == 0)
                 {
                     value = ReadByte(inStream);
-                    decodedValue = (long)((decodedValue << 7) | ((uint)(value) & 0x7F));
+                    decodedValue = (decodedValue << 7) | (value & 0x7F);
                 }
             }
             catch (IOException)

@@ -30,9 +30,9 @@ namespace RENBEMEX.Common
     public class Methods
     {
         /// <summary>
-        /// Base instant for every seconds-based time here, used by GetTime(int), GetTimeInSeconds
-        /// and GetUniqueID. Day and month are both 01, so the parse gives 1 January 1980 whichever
-        /// of the two the culture reads first.
+        /// Base instant for every seconds-based time here, used by GetTime(int), GetTimeInSeconds,
+        /// GetDateTime and GetUniqueID. Day and month are both 01, so the parse gives 1 January 1980
+        /// whichever of the two the culture reads first.
         /// </summary>
         private static DateTime FromTime = DateTime.Parse("01-01-1980");
 
@@ -415,7 +415,7 @@ namespace RENBEMEX.Common
             int Bytes = Marshal.SizeOf(structType);
 
 
-            IntPtr pBytes = Marshal.AllocCoTaskMem((Int32)(Bytes));
+            IntPtr pBytes = Marshal.AllocCoTaskMem(Bytes);
             object obj;
             try
             {
@@ -469,9 +469,9 @@ namespace RENBEMEX.Common
         /// <returns></returns>
         public static DateTime GetDateTime(int Seconds)
         {
-            // Uses the same base date as FromTime, so GetDateTime(GetTimeInSeconds(t)) returns t
-            // with its fraction of a second dropped.
-            return DateTime.Parse("01-01-1980").AddSeconds(Seconds);
+            // Counts from FromTime, so GetDateTime(GetTimeInSeconds(t)) returns t with its
+            // fraction of a second dropped.
+            return FromTime.AddSeconds(Seconds);
         }
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace RENBEMEX.Common
             {
                 return strtemp.ToUpper();
             }
-            return strtemp.ToString();
+            return strtemp;
         }
 
         public static string FormatDate(string formatStyle, int ticks, bool upper)
@@ -531,7 +531,7 @@ namespace RENBEMEX.Common
             {
                 return strtemp.ToUpper();
             }
-            return strtemp.ToString();
+            return strtemp;
         }
         /// <summary>
         /// Formats the Price according to the places i.e. Digits After Decimal
@@ -733,7 +733,7 @@ namespace RENBEMEX.Common
         /// </summary>
         public static int EncodedToken(short MarketSegmentID, int Token)
         {
-            return (int)(((Constants.ConstantsObj.TOKEN_MULTIPLIER) * (MarketSegmentID)) + Token);
+            return Constants.ConstantsObj.TOKEN_MULTIPLIER * MarketSegmentID + Token;
         }
 
         /// <summary>
@@ -744,7 +744,7 @@ namespace RENBEMEX.Common
         /// </summary>
         public static int EncodedToken(int MarketSegmentID, int Token)
         {
-            return (int)(((Constants.ConstantsObj.TOKEN_MULTIPLIER) * GetEncodedMarketSegment(MarketSegmentID)) + Token);
+            return Constants.ConstantsObj.TOKEN_MULTIPLIER * GetEncodedMarketSegment(MarketSegmentID) + Token;
         }
 
         /// <summary>
@@ -816,7 +816,7 @@ namespace RENBEMEX.Common
             for (int k = 0; k < length; k++)
             {
                 i *= 10;
-                i += (int)(databytes[j] - 0x30);
+                i += databytes[j] - 0x30;
                 j++;
             }
             return i;

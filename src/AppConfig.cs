@@ -518,11 +518,11 @@ namespace RENBEMEX.Common
             set { m_DatabaseConfiguration = value; }
         }
 
-        private SimulatorConfig m_SimlationConfig;
+        private SimulatorConfig m_SimulationConfig;
         public SimulatorConfig SimulationConfig
         {
-            get { return m_SimlationConfig; }
-            set { m_SimlationConfig = value; }
+            get { return m_SimulationConfig; }
+            set { m_SimulationConfig = value; }
         }
 
         private DBConfig m_FeedDatabaseConfiguration;

@@ -216,7 +216,7 @@ namespace RENBEMEX.Common
                     // If creation throws, only the message is printed and the instance is not
                     // added to any store, but it can still be used. Unknown leaves the category open
                     // to named instances (as AutoQueue's) as well as to the unnamed counter.
-                    PerformanceCounterCategory appPerformanceCounters = PerformanceCounterCategory.Create(Category, Category,
+                    PerformanceCounterCategory.Create(Category, Category,
                             PerformanceCounterCategoryType.Unknown, collections);
                 }
 
@@ -265,7 +265,7 @@ namespace RENBEMEX.Common
 
                     CounterCreationDataCollection collections = new CounterCreationDataCollection(counterCreationData);
 
-                    PerformanceCounterCategory appPerformanceCounters = PerformanceCounterCategory.Create(Category, Category,
+                    PerformanceCounterCategory.Create(Category, Category,
                             PerformanceCounterCategoryType.Unknown, collections);
                 }
 

@@ -45,7 +45,7 @@ namespace RENBEMEX.Common
             catch (Exception)
             {
 
-                sInstanceId = "Instance-ID"; ;
+                sInstanceId = "Instance-ID";
             }
             if (sPublicDNSName == null)
             {
@@ -218,11 +218,10 @@ namespace RENBEMEX.Common
         public string DeserializeServerDetails(string sJSON)
         {
             string strJSON = "";
-            ServerDetails details = new ServerDetails();
             try
             {
                
-                details = JsonConvert.DeserializeObject<ServerDetails>(sJSON);
+                ServerDetails details = JsonConvert.DeserializeObject<ServerDetails>(sJSON);
                
                 strJSON = details.sIP + "|" + details.sPort + "|" + details.sOMSIP + "|" + details.sOMSPort +"|" + details.sDatabaseIP + "|" + details.sDatabaseName + "|" + details.sDatabaseId + "|" + details.sDatabasePass;
 
@@ -240,12 +239,11 @@ namespace RENBEMEX.Common
         public string DeserializeJSONToString(string sJSON)
         {
             string strJSON = "";
-            SBSDetails ssbsResponse = new SBSDetails();
             try
             {
-                ssbsResponse = JsonConvert.DeserializeObject<SBSDetails>(sJSON);
-                strJSON = ssbsResponse.IP + "," + ssbsResponse.Port;
-                sPublicDNSName_Recv = ssbsResponse.sPublicDNS;
+                SBSDetails sbsResponse = JsonConvert.DeserializeObject<SBSDetails>(sJSON);
+                strJSON = sbsResponse.IP + "," + sbsResponse.Port;
+                sPublicDNSName_Recv = sbsResponse.sPublicDNS;
                 return strJSON;
             }
             catch (Exception ex)
@@ -389,12 +387,10 @@ namespace RENBEMEX.Common
                 }
                 using (StreamReader streamReader = new StreamReader(ipWebResponse.GetResponseStream()))
                 {
-                    SBSDetails ssbsResponse = new SBSDetails();
-                    
-                    ssbsResponse = JsonConvert.DeserializeObject<SBSDetails>(streamReader.ReadToEnd());
-                    if (ssbsResponse.ID != 0)
+                    SBSDetails sbsResponse = JsonConvert.DeserializeObject<SBSDetails>(streamReader.ReadToEnd());
+                    if (sbsResponse.ID != 0)
                     {
-                        sbsmaxid = ssbsResponse.ID;
+                        sbsmaxid = sbsResponse.ID;
                     }
                 }
                 ipWebResponse.Close();
@@ -450,8 +446,7 @@ namespace RENBEMEX.Common
                         {
                             return;
                         }
-                        SSBSDetails ssbsResponse = new SSBSDetails();
-                        ssbsResponse = JsonConvert.DeserializeObject<SSBSDetails>(streamReader.ReadToEnd());
+                        SSBSDetails ssbsResponse = JsonConvert.DeserializeObject<SSBSDetails>(streamReader.ReadToEnd());
 
                         if(ssbsResponse == null)
                         {
@@ -535,10 +530,10 @@ namespace RENBEMEX.Common
 
         public void GetInstanceAliveDetails(int nTable)
         {
-            SBSDetails sptls = new SBSDetails();
+            SBSDetails sbsDetails = new SBSDetails();
 
-            sptls.ID = sbsmaxid;
-            sptls.IP = AppConfig.Instance.DistributionConfig.TCPLocalIp;
+            sbsDetails.ID = sbsmaxid;
+            sbsDetails.IP = AppConfig.Instance.DistributionConfig.TCPLocalIp;
             string AliveDetailsUrl = "";
             if (nTable == Constants.ConstantsObj.PSBS_SET_SERVICE_IP)
             {
@@ -549,7 +544,7 @@ namespace RENBEMEX.Common
                 AliveDetailsUrl = URL + AppConfig.Instance.SBSScaleIN;
             }
 
-            string sIPPort = JsonConvert.SerializeObject(sptls);
+            string sIPPort = JsonConvert.SerializeObject(sbsDetails);
             byte[] dataBytes = Encoding.UTF8.GetBytes(sIPPort);
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(AliveDetailsUrl);
             httpWebRequest.Method = "POST";
@@ -567,9 +562,8 @@ namespace RENBEMEX.Common
 
             using (StreamReader streamReader = new StreamReader(ipWebResponse.GetResponseStream()))
             {
-                SBSDetails ssbsResponse = new SBSDetails();
-                ssbsResponse = JsonConvert.DeserializeObject<SBSDetails>(streamReader.ReadToEnd());
-                if (ssbsResponse == null)
+                SBSDetails sbsResponse = JsonConvert.DeserializeObject<SBSDetails>(streamReader.ReadToEnd());
+                if (sbsResponse == null)
                 {
                     ipWebResponse.Close();
                     return;

@@ -858,7 +858,6 @@ namespace RENBEMEX.Common
         /// </summary>
         public static void AddSymbol(int Token, int MarketSegmentId, string Symbol)
         {
-            string val = "";
             int nEncoded = EncodedToken(MarketSegmentId, Token);
             if (!_nDictSymbolMethods.ContainsKey(nEncoded))
             {

@@ -299,7 +299,7 @@ namespace RENBEMEX.Common
 
         #endregion Constructors
 
-        #region Overrides of UnsignedInteger
+        #region Overrides of TypeCodec
 
         /// <summary>
         /// encodes the integer value of scalar value and converts the encoded value in
